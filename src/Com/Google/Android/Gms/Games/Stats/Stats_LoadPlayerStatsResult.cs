@@ -1,0 +1,10 @@
+namespace Com.Google.Android.Gms.Games.Stats {
+ /// <summary>
+ /// A Result that also carries the loaded PlayerStats.
+ /// </summary>
+ public interface Stats_LoadPlayerStatsResult : Com.Google.Android.Gms.Common.Api.Result {
+ #region Methods
+ Com.Google.Android.Gms.Games.Stats.PlayerStats getPlayerStats();
+ #endregion
+ }
+}
