@@ -28,7 +28,6 @@ public class NpcData
 
     public void LoadNpcData()
     {
-        GameData.Instance.Npcs = null;
         for (var i = 0; i < Id.Length; i++)
         {
             GameData.Instance.Npcs[i].FirstTalk = FirstTalk[i];

@@ -80,8 +80,6 @@ public class Player : MonoBehaviour {
     {
         BaseStats[(int)EStatType.Health] = 100;
         BaseStats[(int)EStatType.Power] = 0;
-        BaseStats[(int)EStatType.Defense] = 0;
-        BaseStats[(int)EStatType.Resistance] = 0;
         BaseStats[(int)EStatType.Speed] = 50;
     }
 

@@ -1,0 +1,32 @@
+// Stand-in for Unity's scene manager (no Unity here): scenes are built by the host's registered
+// builders; a load happens at the end of the frame.
+using UnityEngine.Events;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+
+    public struct Scene
+    {
+        public string name;
+    }
+
+    public static class SceneManager
+    {
+        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
+
+        internal static void ClearHandlers() => sceneLoaded = null;
+        internal static void OnLoaded(string name) => sceneLoaded?.Invoke(new Scene { name = name }, LoadSceneMode.Single);
+
+        public static Scene GetActiveScene() => new Scene { name = Engine.ActiveScene };
+
+        public static void LoadScene(string name) => Engine.pendingScene = name;
+
+        /// <summary>Loads within a frame, then waits at progress 0.9 until activation is allowed.</summary>
+        public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode)
+        {
+            Engine.pendingScene = name;
+            return Engine.pendingLoad = new AsyncOperation { allowSceneActivation = true };
+        }
+    }
+}
