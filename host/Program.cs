@@ -47,7 +47,12 @@ public static class Program
                 break;
             case "drag":
                 Touch(TouchPhase.Began, n[0], n[1]);
-                for (int i = 1; i <= 20; i++) Touch(TouchPhase.Moved, n[0] + (n[2] - n[0]) * i / 20, n[1] + (n[3] - n[1]) * i / 20);
+                // Eased like a finger, so the drag starts just past the threshold, still on what was touched.
+                for (float i = 1, t; i <= 20; i++)
+                {
+                    t = i * i / 400;
+                    Touch(TouchPhase.Moved, n[0] + (n[2] - n[0]) * t, n[1] + (n[3] - n[1]) * t);
+                }
                 Touch(TouchPhase.Ended, n[2], n[3]);
                 break;
             case "wait":

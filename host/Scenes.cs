@@ -69,6 +69,14 @@ public static class Scenes
         return b;
     }
 
+    /// <summary>A pop-up's box with its text, placed relative to the pop-up, which moves to the tap.</summary>
+    static GameObject TextBox(Transform popUp, string name, float y, float h, out Text text)
+    {
+        var box = Panel(popUp, name, 0, y, 300, h);
+        text = Label(box.transform, "Text", "", 0, y);
+        return box;
+    }
+
     static Transform Child(Transform parent, string name, Vector3 local)
     {
         var t = new GameObject(name).transform;
@@ -296,10 +304,8 @@ public static class Scenes
 
         bag.ItemPopUp = Panel(t, "ItemPopUp", 0, 0, 320, 300, false).AddComponent<ItemPopUp>();
         var popUp = bag.ItemPopUp.transform;
-        bag.ItemPopUp.ItemName = Panel(popUp, "ItemName", 0, 100, 300, 50);
-        bag.ItemPopUp.ItemNameTxt = Label(bag.ItemPopUp.ItemName.transform, "Text", "", 0, 100);
-        bag.ItemPopUp.ItemDesc = Panel(popUp, "ItemDesc", 0, 10, 300, 100);
-        bag.ItemPopUp.ItemDescTxt = Label(bag.ItemPopUp.ItemDesc.transform, "Text", "", 0, 10);
+        bag.ItemPopUp.ItemName = TextBox(popUp, "ItemName", 100, 50, out bag.ItemPopUp.ItemNameTxt);
+        bag.ItemPopUp.ItemDesc = TextBox(popUp, "ItemDesc", 10, 100, out bag.ItemPopUp.ItemDescTxt);
         bag.ItemPopUp.EquipBtn = Btn(popUp, "Equip", 0, -100, bag.Equip).gameObject;
         bag.DraggedOnTop = Ui(t, "DraggedOnTop", 700, 560, 1, 1);
         return bag;
@@ -318,10 +324,8 @@ public static class Scenes
 
         list.SkillPopUp = Panel(t, "SkillPopUp", 0, 0, 320, 300, false).AddComponent<SkillPopUp>();
         var popUp = list.SkillPopUp.transform;
-        list.SkillPopUp.SkillName = Panel(popUp, "SkillName", 0, 100, 300, 50);
-        list.SkillPopUp.SkillNameTxt = Label(list.SkillPopUp.SkillName.transform, "Text", "", 0, 100);
-        list.SkillPopUp.ItemDesc = Panel(popUp, "SkillDesc", 0, 10, 300, 100);
-        list.SkillPopUp.SkillDescTxt = Label(list.SkillPopUp.ItemDesc.transform, "Text", "", 0, 10);
+        list.SkillPopUp.SkillName = TextBox(popUp, "SkillName", 100, 50, out list.SkillPopUp.SkillNameTxt);
+        list.SkillPopUp.ItemDesc = TextBox(popUp, "SkillDesc", 10, 100, out list.SkillPopUp.SkillDescTxt);
         list.SkillPopUp.UnlockBtn = Btn(popUp, "Unlock", 0, -100, list.OpenUnlockUI).gameObject;
 
         list.UnlockUI = Panel(t, "UnlockUI", 700, 560, 700, 300, false);
@@ -343,7 +347,7 @@ public static class Scenes
         npc.Dialogues = new List<string> { "Welcome, traveller.", "Monsters roam east of here.", "Bring me gold or crystals and we can trade." };
         npc.ItemId = new List<int> { 0, 2 };
         npc.ItemCurrentPrice = new List<int> { 100, 3 };
-        npc.MoneyType = new List<int> { -1, 7 };
+        npc.MoneyType = new List<int> { -1, 8 };
         npc.NpcCanvas = Ui(null, "NpcCanvas", 960, 540, 1, 1);
         npc.NpcCanvas.SetActive(false);
         var c = npc.NpcCanvas.transform;
