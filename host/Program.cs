@@ -128,7 +128,7 @@ public static class Program
         {
             case "NPC": return "npc";
             case "Building": return "building";
-            case "EnemyGroup": return "enemy group";
+            case "EnemyGroup": return $"enemy group [{g.transform.Find("EnemyCanvas/GroupInfos/Text").GetComponent<Text>().text.TrimEnd('\n').Replace("\n", ", ")}]";
             default: return null;
         }
     }
