@@ -165,7 +165,7 @@ namespace UnityEngine
             for (var t = from.GetType(); t != typeof(Object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || (!f.IsPublic && t.Assembly != typeof(Engine).Assembly)) continue;
+                    if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || (!f.IsPublic && t.Assembly != typeof(Engine).Assembly)) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
         }
