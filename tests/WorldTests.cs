@@ -87,6 +87,9 @@ public class WorldTests : HostTest
         float far = enemies.Min(e => Vector3.Distance(e.transform.position, Hero.transform.position));
         Run("wait 4");
         Assert.True(enemies.Min(e => Vector3.Distance(e.transform.position, Hero.transform.position)) < far);
+        Run("tap " + At(enemies[0].transform.position), "wait 0.2");
+        Assert.Contains(enemies, e => e.Enemy.Health == e.Enemy.MaxHealth - 10);
+        Assert.All(enemies, e => Assert.True(e.Enemy.MaxHealth - e.Enemy.Health <= 10));
 
         for (int i = 0; i < 40 && Engine.ActiveScene == "fight1"; i++)
         {
