@@ -18,8 +18,6 @@ namespace UnityEngine.SceneManagement
         internal static void ClearHandlers() => sceneLoaded = null;
         internal static void OnLoaded(string name) => sceneLoaded?.Invoke(new Scene { name = name }, LoadSceneMode.Single);
 
-        public static Scene GetActiveScene() => new Scene { name = Engine.ActiveScene };
-
         public static void LoadScene(string name) => Engine.pendingScene = name;
 
         /// <summary>Loads within a frame, then waits at progress 0.9 until activation is allowed.</summary>

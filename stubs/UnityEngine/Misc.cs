@@ -173,7 +173,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void SetInt(string key, int value) => Values[key] = value.ToString();
-        public static int GetInt(string key, int fallback = 0) => Values.TryGetValue(key, out var v) ? int.Parse(v) : fallback;
 
         public static void Save()
         {

@@ -20,7 +20,6 @@ namespace UnityEngine
             return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => o != null;
         public override string ToString() => name + " (" + GetType().Name + ")";
 
         public static void Destroy(Object o) => Engine.Destroy(o);
@@ -144,8 +143,6 @@ namespace UnityEngine
         [NonSerialized] internal List<Transform> children = new List<Transform>();
 
         public Transform parent { get => parentTransform; set => SetParent(value); }
-        public int childCount => children.Count;
-        public Transform GetChild(int i) => children[i];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public Vector3 position
