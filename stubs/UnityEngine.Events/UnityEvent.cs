@@ -12,13 +12,13 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void Invoke() => listeners.ToArray().ToList().ForEach(l => l());
+        public void Invoke() => listeners.ToList().ForEach(l => l());
     }
 
     public class UnityEvent<T0>
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void Invoke(T0 arg) => listeners.ToArray().ToList().ForEach(l => l(arg));
+        public void Invoke(T0 arg) => listeners.ToList().ForEach(l => l(arg));
     }
 }
