@@ -14,7 +14,7 @@ public static class Program
     public static void Main()
     {
         Start();
-        Console.WriteLine("commands: tap X Y | hold X Y SECONDS | drag X1 Y1 X2 Y2 | wait SECONDS | screen | quit");
+        Console.WriteLine("commands: tap X Y | hold X Y SECONDS | press X Y | release X Y | drag X1 Y1 X2 Y2 | wait SECONDS | screen | quit");
         string line;
         while ((line = Console.ReadLine()) != null && Run(line)) { }
     }
@@ -43,6 +43,13 @@ public static class Program
             case "hold":
                 Touch(TouchPhase.Began, n[0], n[1]);
                 for (float t = 0; t < n[2]; t += Time.deltaTime) Touch(TouchPhase.Stationary, n[0], n[1]);
+                Touch(TouchPhase.Ended, n[0], n[1]);
+                break;
+            case "press":
+                Touch(TouchPhase.Began, n[0], n[1]);
+                Input.SetTouch(TouchPhase.Stationary, new Vector2(n[0], n[1]));
+                return true;
+            case "release":
                 Touch(TouchPhase.Ended, n[0], n[1]);
                 break;
             case "drag":

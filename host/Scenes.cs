@@ -102,11 +102,12 @@ public static class Scenes
         return grid;
     }
 
+    /// <summary>A child of the hero, high above it, so it follows the hero.</summary>
     static void Camera(Transform target)
     {
         var go = new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
-        go.transform.position = new Vector3(0, 500, 0);
-        go.AddComponent<CameraFollow>().Target = target;
+        go.transform.SetParent(target, false);
+        go.transform.localPosition = new Vector3(0, 500, 0);
     }
 
     static void Ground()
@@ -467,17 +468,6 @@ public static class Scenes
         sphere.radius = 1.5f;
         sphere.isTrigger = true;
         return go;
-    }
-}
-
-/// <summary>The camera follows the hero from above, as the scene's camera rig did.</summary>
-public class CameraFollow : MonoBehaviour
-{
-    public Transform Target;
-
-    void Update()
-    {
-        transform.position = new Vector3(Target.position.x, 500, Target.position.z);
     }
 }
 

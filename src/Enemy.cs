@@ -36,13 +36,14 @@ public class Enemy
 
     /// <summary>
     /// Runtime copy of a template. LaserSkill is copied per enemy, but other skills are shared with
-    /// the template. Power, Gold, AchName and ItemIds are not copied.
+    /// the template. Power, Gold and ItemIds are not copied.
     /// </summary>
     public Enemy(Enemy e)
     {
         Id = e.Id;
         Name = e.Name;
         Link = e.Link;
+        AchName = e.AchName;
         Health = e.Health;
         MaxHealth = e.MaxHealth;
         Damage = e.Damage;

@@ -13,6 +13,7 @@ public class MenuTests : HostTest
         Assert.Equal(1, Object.FindObjectOfType<MainMenuManager>().CanvasGroup.alpha);
 
         Assert.Contains("[games] signed in", Run("tap 960 640"));
+        Run("wait 0.02");
         Assert.Equal("MainScene", Engine.ActiveScene);
         Assert.False(Object.FindObjectOfType<LoadingScreen>().FadeIn);
         Run("wait 1");
@@ -25,7 +26,9 @@ public class MenuTests : HostTest
         PlayGamesPlatform.RefuseSignIn = true;
         Run("tap 960 640");
         Assert.Equal("MainMenu", Engine.ActiveScene);
-        Assert.Contains("button \"Play without signing in\" at 960 500", Run("screen"));
+        var screen = Run("screen");
+        Assert.Contains("button \"Play without signing in\" at 960 500", screen);
+        Assert.DoesNotContain("button \"Play\" at 960 640 (disabled)", screen);
         Run("tap 960 500");
         Assert.Equal("MainScene", Engine.ActiveScene);
     }
@@ -35,7 +38,7 @@ public class MenuTests : HostTest
     {
         Run("tap 760 280", "tap 960 400");
         Assert.False(PlayGamesPlatform.Instance.localUser.authenticated);
-        Run("tap 960 400");
+        Run("tap 960 400", "wait 0.02");
         Assert.True(PlayGamesPlatform.Instance.localUser.authenticated);
         Assert.Equal("MainScene", Engine.ActiveScene);
 

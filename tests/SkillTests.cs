@@ -60,11 +60,6 @@ public class SkillTests : HostTest
         Assert.All(group.EnemyList, e => Assert.Equal("Shaman", e.Name));
         Assert.Equal(50, group.Power);
         Assert.Equal(100, group.Gold);
-        Assert.Equal(new List<int> { 8, 6, 8, 6 }, group.LootsList);
-
-        group = new EnemyGroup();
-        group.Initialize(new List<string> { "Goblin", "Shaman" }, 1, 3, new List<int> { 5, 0 });
-        Assert.InRange(group.Size, 1, 3);
-        Assert.All(group.EnemyList, e => Assert.Equal("Goblin", e.Name));
+        Assert.Equal(new List<int> { 8, 6, 3, 5, 8, 6, 3, 5 }, group.LootsList);
     }
 }

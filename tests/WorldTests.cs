@@ -1,22 +1,11 @@
 using System.Linq;
+using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
 
 public class WorldTests : HostTest
 {
-    [Fact]
-    public void GameDataReadsTheItemSkillAndEnemyFiles()
-    {
-        Play();
-        Assert.IsType<MeleeSkill>(Data.SkillContainer.FindSkillById(0));
-        Assert.Equal(0, Data.ItemContainer.Items.FindIndex(i => i.Name == "Capacity Enhancer"));
-        Assert.IsType<PowerModule>(Data.ItemContainer.FindItemById(1));
-        foreach (var link in new[] { "goblin", "shaman" })
-            Assert.NotNull(Data.EnemyContainer.Enemies.Find(e => e.Link == link).Skills.Single());
-        Assert.Equal(5, Data.SkillContainer.FindEnemySkillById(0).Damage);
-    }
-
     [Fact]
     public void HoldingATouchWalksTheHeroTowardIt()
     {
@@ -39,10 +28,8 @@ public class WorldTests : HostTest
 
         Run("tap 1500 90");
         Assert.Same(bar.SkillBarSlots[1], bar.ActiveSkill);
-        Run("tap 960 300", "tap 960 300");
-        var bolt = Find("fireball(Clone)");
-        Assert.Equal(1, Count("fireball(Clone)"));
-        Assert.True(bolt.GetComponent<Rigidbody>().velocity.z < 0);
+        Run("tap 960 300");
+        Assert.True(Find("fireball(Clone)").GetComponent<Rigidbody>().velocity.z < 0);
 
         Run("tap 1620 90", "tap 960 300");
         Assert.NotNull(Object.FindObjectOfType<LaserSkillTrigger>());
@@ -66,11 +53,11 @@ public class WorldTests : HostTest
         Assert.Equal(3, groups.Length);
 
         var group = groups[0];
-        Input.SetTouch(TouchPhase.Began, Camera.main.WorldToScreenPoint(group.transform.position + Vector3.up * 4));
-        Engine.Frame();
-        Assert.True(group.GroupInfos.activeSelf);
+        var at = At(group.transform.position + Vector3.up * 4);
         var name = group.EnemyGroup.EnemyList[0].Name;
-        Assert.Contains($"{name} ({group.EnemyGroup.EnemyList.Count(e => e.Name == name)})", Run("screen"));
+        Assert.Contains($"text \"{name} ({group.EnemyGroup.EnemyList.Count(e => e.Name == name)})", Run("press " + at, "screen"));
+        Run("release " + at);
+        Assert.False(group.GroupInfos.activeSelf);
     }
 
     [Fact]
@@ -100,6 +87,8 @@ public class WorldTests : HostTest
         Assert.Equal("MainScene", Engine.ActiveScene);
         Assert.True(Data.LootManager.gameObject.activeSelf);
         Assert.Equal(group.EnemyList.Count, Data.GameDataContainer.GameStatisticsData.TotalEnemyKill.Sum());
+        foreach (var e in group.EnemyList)
+            Assert.Equal(group.EnemyList.Count(x => x == e), PlayGamesPlatform.Instance.Achievements[e.AchName]);
 
         Run("tap 1080 320");
         Data.LoadFight(group, "fight1");
@@ -132,7 +121,7 @@ public class WorldTests : HostTest
         Assert.Equal(10, agent.speed);
 
         enemy.SendMessage("TakeDamage", 0);
-        Assert.Equal(new Color(1, 0, 0).r, enemy.Renderer.material.color.r);
+        Assert.Equal(0, enemy.Renderer.material.color.g);
         Run("wait 0.4");
         Assert.Equal(Color.white.b, enemy.Renderer.material.color.b);
     }

@@ -1,10 +1,12 @@
 // Stand-in for the sign-in, achievements and leaderboard service (not reachable here): a local
-// player signs in; progress, increments and scores are kept in memory while signed in, and the
-// "show" screens print what is kept.
+// player signs in, answered on a later frame as the service does, unless REFUSE_SIGN_IN=1 refuses
+// it; progress, increments and scores are kept in memory while signed in, and the "show" screens
+// print what is kept.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using GooglePlayGames.BasicApi;
+using UnityEngine;
 
 namespace GooglePlayGames
 {
@@ -16,8 +18,8 @@ namespace GooglePlayGames
     public class PlayGamesPlatform
     {
         public static PlayGamesPlatform Instance { get; private set; } = new PlayGamesPlatform();
-        /// <summary>Makes sign-in fail, as when the player cancels it.</summary>
-        public static bool RefuseSignIn;
+        /// <summary>Makes sign-in fail, as when the player cancels it: REFUSE_SIGN_IN=1, or a test.</summary>
+        internal static bool RefuseSignIn = Environment.GetEnvironmentVariable("REFUSE_SIGN_IN") == "1";
 
         public LocalUser localUser { get; } = new LocalUser();
         public readonly Dictionary<string, double> Achievements = new Dictionary<string, double>();
@@ -27,12 +29,12 @@ namespace GooglePlayGames
         public static PlayGamesPlatform Activate() => Instance;
         public static void Reset() => Instance = new PlayGamesPlatform();
 
-        public void Authenticate(Action<bool> callback, bool silent)
+        public void Authenticate(Action<bool> callback, bool silent) => Engine.Answer(() =>
         {
             localUser.authenticated = !RefuseSignIn;
             Console.WriteLine(RefuseSignIn ? "[games] sign-in refused" : "[games] signed in");
             callback(localUser.authenticated);
-        }
+        });
 
         public void SignOut()
         {
@@ -42,14 +44,14 @@ namespace GooglePlayGames
 
         public void ReportProgress(string id, double progress, Action<bool> callback)
         {
-            bool ok = localUser.authenticated && id != null;
+            bool ok = localUser.authenticated;
             if (ok) Achievements[id] = Math.Max(progress, Achievements.GetValueOrDefault(id));
             callback(ok);
         }
 
         public void IncrementAchievement(string id, int steps, Action<bool> callback)
         {
-            bool ok = localUser.authenticated && id != null;
+            bool ok = localUser.authenticated;
             if (ok) Achievements[id] = Achievements.GetValueOrDefault(id) + steps;
             callback(ok);
         }

@@ -60,7 +60,7 @@ namespace UnityEngine.EventSystems
         static void Send<T>(GameObject target, System.Action<T> call)
         {
             if (target == null) return;
-            foreach (var h in target.GetComponents<T>()) call(h);
+            foreach (var h in target.GetComponents<T>()) Engine.Guard(() => call(h));
         }
 
         internal void Process()

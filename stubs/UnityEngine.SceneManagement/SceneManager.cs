@@ -4,19 +4,16 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
-    public struct Scene
-    {
-        public string name;
-    }
+    public struct Scene { }
 
     public static class SceneManager
     {
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
         internal static void ClearHandlers() => sceneLoaded = null;
-        internal static void OnLoaded(string name) => sceneLoaded?.Invoke(new Scene { name = name }, LoadSceneMode.Single);
+        internal static void OnLoaded() => sceneLoaded?.Invoke(new Scene(), LoadSceneMode.Single);
 
         public static void LoadScene(string name) => Engine.pendingScene = name;
 

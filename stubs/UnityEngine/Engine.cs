@@ -19,6 +19,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string, int), MethodInfo> messages = new Dictionary<(Type, string, int), MethodInfo>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly HashSet<Object> doomed = new HashSet<Object>();
+        static readonly List<Action> answers = new List<Action>();
         static bool building, buildingPrefab;
         internal static string pendingScene;
         internal static AsyncOperation pendingLoad;
@@ -31,7 +32,7 @@ namespace UnityEngine
         /// <summary>Forgets every object, scene and prefab: a new start.</summary>
         public static void Reset()
         {
-            World.Clear(); scenes.Clear(); prefabBuilders.Clear(); prefabs.Clear(); coroutines.Clear(); doomed.Clear(); labels.Clear();
+            World.Clear(); scenes.Clear(); prefabBuilders.Clear(); prefabs.Clear(); coroutines.Clear(); doomed.Clear(); answers.Clear(); labels.Clear();
             pendingScene = null; pendingLoad = null; ActiveScene = null; Time.time = 0;
             Input.touch = null; SceneManager.ClearHandlers(); Physics.Clear(); PlayerPrefs.Reload();
         }
@@ -110,9 +111,18 @@ namespace UnityEngine
         {
             var m = Message(b.GetType(), name, arg == null ? 0 : 1);
             if (m == null) return;
-            try { m.Invoke(b, arg == null ? null : new[] { arg }); }
-            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+            Guard(() => m.Invoke(b, arg == null ? null : new[] { arg }));
         }
+
+        /// <summary>Runs a script's handler; what it throws is logged as an error and the game goes on, as in Unity.</summary>
+        internal static void Guard(Action handler)
+        {
+            try { handler(); }
+            catch (Exception e) { Debug.LogException(e is TargetInvocationException t ? t.InnerException : e); }
+        }
+
+        /// <summary>An outside service's answer, delivered at the start of the next frame.</summary>
+        internal static void Answer(Action answer) => answers.Add(answer);
 
         public static void LoadScene(string name)
         {
@@ -127,7 +137,7 @@ namespace UnityEngine
             var roots = World.Except(before).Where(g => g.transform.parent is null).ToList();
             roots.ForEach(FillNullCollections);
             roots.ForEach(Refresh);
-            SceneManager.OnLoaded(name);
+            SceneManager.OnLoaded();
         }
 
         internal static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation)
@@ -226,10 +236,13 @@ namespace UnityEngine
             co.WakeAt = co.Routine.Current is WaitForSeconds w ? Time.time + w.Seconds : Time.time;
         }
 
-        /// <summary>One frame: Start, UI events, FixedUpdate, physics, Update, coroutines, OnGUI, then destroys and scene loads.</summary>
+        /// <summary>One frame: services' answers, Start, UI events, FixedUpdate, physics, Update, coroutines, OnGUI, then destroys and scene loads.</summary>
         public static void Frame()
         {
             Time.time += Time.deltaTime;
+            var due = answers.ToList();
+            answers.Clear();
+            due.ForEach(Guard);
             var behaviours = World.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
             foreach (var b in behaviours.Where(b => b.live && !b.started).ToList())
             {

@@ -74,7 +74,6 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         [NonSerialized] Dictionary<string, AnimationState> states;
-        public string playing;
 
         public AnimationState this[string clip]
         {
@@ -85,14 +84,13 @@ namespace UnityEngine
             }
         }
 
-        public void CrossFade(string clip) => playing = clip;
-        public void Stop(string clip) { if (playing == clip) playing = null; }
+        public void CrossFade(string clip) { }
+        public void Stop(string clip) { }
     }
 
     public class AudioSource : Behaviour
     {
-        public int plays;
-        public void PlayOneShot(AudioClip clip) => plays++;
+        public void PlayOneShot(AudioClip clip) { }
     }
 
     public class ParticleSystem : Component
@@ -103,8 +101,7 @@ namespace UnityEngine
         }
 
         public MainModule main;
-        public bool isPlaying;
-        public void Play() => isPlaying = true;
+        public void Play() { }
     }
 
     public class Material
@@ -125,7 +122,7 @@ namespace UnityEngine
         public float alpha { get => value; set => this.value = Math.Clamp(value, 0f, 1f); }
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, MiddleCenter }
+    public enum TextAnchor { UpperLeft }
 
     public class GUIStyleState
     {
