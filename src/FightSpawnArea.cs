@@ -27,7 +27,7 @@ public class FightSpawnArea : SpawnArea
             var enemyGo = Instantiate(Resources.Load(enemy.Link), 
                 new Vector3(Random.Range(bounds.min.x, bounds.max.x), 0, 
                 Random.Range(bounds.min.z, bounds.max.z)), 
-                Random.rotation, 
+                Quaternion.AngleAxis(Random.Range(0f, 360f), Vector3.up), 
                 this.transform) as GameObject;
             var enemyController = enemyGo.GetComponent<EnemyController>();
             enemyController.Chase = true;

@@ -176,8 +176,11 @@ public class Player : MonoBehaviour {
             {
                 int id = Input.GetTouch(i).fingerId;
 
-                // The array is indexed by fingerId, so this assumes ids stay 0 or 1; a third
-                // finger lifting the id past 1 throws.
+                // The arrays are indexed by fingerId, so only fingers 0 and 1 are tracked; a finger
+                // with a later id is ignored.
+                if (id > 1)
+                    continue;
+
                 touchPointRay[id] = Camera.main.ScreenPointToRay(Input.GetTouch(i).position);
 
                 // Reset per touch, so a later finger clears the interaction flag set by an earlier
@@ -256,9 +259,9 @@ public class Player : MonoBehaviour {
 
                             // Reads AttackPos through GameData.Instance.Player, which is assumed
                             // to be this same object.
-                            if (Vector3.Distance(GameData.Instance.Player.AttackPos, transform.position) > GameData.Instance.SkillBarManager.ActiveSkill.Skill.Range)
+                            if (GameData.Instance.SkillBarManager.ActiveSkill.Skill != null && Vector3.Distance(GameData.Instance.Player.AttackPos, transform.position) > GameData.Instance.SkillBarManager.ActiveSkill.Skill.Range)
                             {
-                                AttackPos = transform.position + (rDirection + Vector3.Normalize(rDirection) * GameData.Instance.SkillBarManager.ActiveSkill.Skill.Range);
+                                AttackPos = transform.position + (Vector3.Normalize(rDirection) * GameData.Instance.SkillBarManager.ActiveSkill.Skill.Range);
                             }
                         }
                     }

@@ -76,10 +76,14 @@ public class PlayerData
 
         for (var i = 0; i < SkillBar.Length; i++)
         {
-            // An empty bar slot keeps whatever id the field already held, not -1.
+            // An empty bar slot is saved as -1.
             if (GameData.Instance.SkillBarManager.SkillBarSlots[i].Skill != null)
             {
                 SkillBar[i] = GameData.Instance.SkillBarManager.SkillBarSlots[i].Skill.Id;
+            }
+            else
+            {
+                SkillBar[i] = -1;
             }
         }
     }

@@ -29,7 +29,7 @@ public class SkillBarSlot : SkillSlot
 
         public void Trigger()
         {
-            if (SkillCooldown.Ready)
+            if (Skill != null && SkillCooldown.Ready)
             {
                 GameData.Instance.Player.Attack();
                 Skill.Trigger(GameData.Instance.Player.transform, GameData.Instance.Player.SkillSource);

@@ -86,7 +86,7 @@ public class WorldSpawnArea : SpawnArea
         GameObject newEnemy = Instantiate((GameObject) Resources.Load(enemyGroup.EnemyList[0].Link), 
             new Vector3(Random.Range(bounds.min.x, bounds.max.x), 0, 
                 Random.Range(bounds.min.z, bounds.max.z)), 
-            Random.rotation);
+            Quaternion.AngleAxis(Random.Range(0f, 360f), Vector3.up));
         newEnemy.AddComponent<EnemyGroupController>();
         newEnemy.GetComponent<EnemyController>().enabled = false;
         EnemyGroupController egc = newEnemy.GetComponent<EnemyGroupController>();

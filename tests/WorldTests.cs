@@ -14,6 +14,9 @@ public class WorldTests : HostTest
         var p = Hero.transform.position;
         Assert.InRange(p.x, 110, 120);
         Assert.Equal(20, p.z, 1);
+
+        Input.touch = new Touch { fingerId = 2, position = new Vector2(1460, 540), phase = TouchPhase.Began };
+        Assert.DoesNotContain("[error]", Run("wait 0.1"));
     }
 
     [Fact]
@@ -35,7 +38,7 @@ public class WorldTests : HostTest
         Assert.NotNull(Object.FindObjectOfType<LaserSkillTrigger>());
 
         Run("tap 1740 90", "tap 300 540");
-        Assert.Equal(51, Vector3.Distance(Hero.AttackPos, Hero.transform.position), 1);
+        Assert.Equal(50, Vector3.Distance(Hero.AttackPos, Hero.transform.position), 1);
         Assert.Equal(Hero.AttackPos.x, Find("Meteor(Clone)").transform.position.x, 1);
 
         bar.SkillBarSlots[3].SetSkill(Data.SkillContainer.FindSkillById(4));
@@ -51,6 +54,7 @@ public class WorldTests : HostTest
         Run("wait 40");
         var groups = All<EnemyGroupController>();
         Assert.Equal(3, groups.Length);
+        Assert.All(groups, g => Assert.Equal(1, (g.transform.rotation * Vector3.up).y, 3));
 
         var group = groups[0];
         var at = At(group.transform.position + Vector3.up * 4);
@@ -71,6 +75,7 @@ public class WorldTests : HostTest
         Assert.Equal("fight1", Engine.ActiveScene);
         var enemies = All<EnemyController>();
         Assert.Equal(group.EnemyList.Count, enemies.Length);
+        Assert.All(enemies, e => Assert.Equal(1, (e.transform.rotation * Vector3.up).y, 3));
         float far = enemies.Min(e => Vector3.Distance(e.transform.position, Hero.transform.position));
         Run("wait 4");
         Assert.True(enemies.Min(e => Vector3.Distance(e.transform.position, Hero.transform.position)) < far);

@@ -177,7 +177,5 @@ namespace UnityEngine
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
         /// <summary>Float range: both ends included.</summary>
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
-        /// <summary>A random turn about the vertical axis: the stand-in's world is seen from above.</summary>
-        public static Quaternion rotation => Quaternion.AngleAxis(Range(0f, 360f), Vector3.up);
     }
 }
