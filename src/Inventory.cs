@@ -16,8 +16,8 @@ public class Inventory : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDra
     public GameObject DraggedItemImage;
     public GameObject DraggedSlot;
     public GameObject DraggedOnTop;
-    public ItemSlot[] ItemSlots = new ItemSlot[16];
-    public ModuleSlot[] ModuleSlots = new ModuleSlot[2];
+    public ItemSlot[] ItemSlots = new ItemSlot[numItemSlots];
+    public ModuleSlot[] ModuleSlots = new ModuleSlot[numModuleSlots];
     public bool Dragging;
     public const int numItemSlots = 16;
     public const int numModuleSlots = 2;

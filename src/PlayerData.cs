@@ -23,7 +23,7 @@ public class PlayerData
     /// any PlayerData is created.
     /// </summary>
     public bool[] SkillUnlocked = new bool[GameData.Instance.SkillContainer.Skills.Count];
-    public int[] SkillBar = new int[4];
+    public int[] SkillBar = new int[SkillBarManager.numSkillBarSlots];
 
     public PlayerData()
     {
