@@ -35,14 +35,14 @@ public class EnemyGroupController : MovementController
         GroupInfos = this.transform.Find("EnemyCanvas/GroupInfos").gameObject;
         GroupInfos.SetActive(false);
         this.transform.Find("EnemyCanvas/HealthBG").gameObject.SetActive(false);
-        var myText = new TextGenerator();
-        var myTextGUI = this.transform.Find("EnemyCanvas/GroupInfos/Text").GetComponent<Text>();
+        var textGenerator = new TextGenerator();
+        var infosText = this.transform.Find("EnemyCanvas/GroupInfos/Text").GetComponent<Text>();
 
-        var generationSettings = myTextGUI.GetGenerationSettings(myTextGUI.rectTransform.rect.size);
+        var generationSettings = infosText.GetGenerationSettings(infosText.rectTransform.rect.size);
         // TextGenerator measures the finished string with the label's own settings, so the panel
         // fits the text exactly.
-        var width = myText.GetPreferredWidth(Infos, generationSettings);
-        var height = myText.GetPreferredHeight(Infos, generationSettings);
+        var width = textGenerator.GetPreferredWidth(Infos, generationSettings);
+        var height = textGenerator.GetPreferredHeight(Infos, generationSettings);
         
         // The 15 units give the background a margin around the text.
         GroupInfos.GetComponent<RectTransform>().sizeDelta = new Vector2(width + 15, height + 15);

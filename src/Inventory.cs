@@ -208,9 +208,8 @@ public class Inventory : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDra
     /// </summary>
     public int GetSlotNumber(GameObject g)
     {
-        string modName = Regex.Replace(g.name, "[^0-9]+", string.Empty);
-        int idx = System.Convert.ToInt32(modName);
-        return idx;
+        string digits = Regex.Replace(g.name, "[^0-9]+", string.Empty);
+        return System.Convert.ToInt32(digits);
     } 
 
     public void SetModule(Module module, int slot)

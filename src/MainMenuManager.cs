@@ -56,15 +56,15 @@ public class MainMenuManager : MonoBehaviour
     public IEnumerator LoadSceneAsync(string sceneName) {
         Instantiate<LoadingScreen>(LoadingScreen);
 
-        AsyncOperation AO = SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Single);
+        AsyncOperation operation = SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Single);
         // Activation is held back; progress stops at 0.9 until activation is allowed.
-        AO.allowSceneActivation = false;
+        operation.allowSceneActivation = false;
         
-        while (AO.progress < 0.9f){
+        while (operation.progress < 0.9f){
             yield return null;
         }
 
-        AO.allowSceneActivation = true;
+        operation.allowSceneActivation = true;
         
     }
 

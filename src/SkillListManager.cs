@@ -102,11 +102,11 @@ public class SkillListManager : MonoBehaviour, IDragHandler, IBeginDragHandler, 
             {
                 this.Dragging = false;
 
-                EventSystem m_EventSystem = EventSystem.current;
+                EventSystem eventSystem = EventSystem.current;
                 List <RaycastResult> results = new List<RaycastResult>();
                 // Every UI object under the release point is checked. Each SkillBarSlot found
                 // receives the skill, looked up again by its id.
-                m_EventSystem.RaycastAll(ped, results);
+                eventSystem.RaycastAll(ped, results);
 
                 int Id = this.DraggedSlot.GetComponent<SkillListSlot>().Skill.Id;
                 foreach (RaycastResult result in results)
