@@ -47,12 +47,11 @@ public class LootManager : MonoBehaviour
         int startPower = powerCount;
         for (float timer = 0; timer < 0.5f; timer += Time.deltaTime)
         {
-            float progressGold = timer / 0.5f;
-            goldCount = (int)Mathf.Lerp(startGold, targetGold, progressGold);
+            float progress = timer / 0.5f;
+            goldCount = (int)Mathf.Lerp(startGold, targetGold, progress);
             GoldTxt.text = "+" + goldCount;
 
-            float progressPower = timer / 0.5f;
-            powerCount = (int)Mathf.Lerp(startPower, targetPower, progressPower);
+            powerCount = (int)Mathf.Lerp(startPower, targetPower, progress);
             PowerTxt.text = "+" + powerCount;
 
             yield return null;

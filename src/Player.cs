@@ -251,7 +251,7 @@ public class Player : MonoBehaviour {
                         // target to the skill's range.
                         if (TouchInputs[id].Holdtime < touchTimeThreshold)
                         {
-                            TouchInputs[Input.GetTouch(i).fingerId].Attack = true;
+                            TouchInputs[id].Attack = true;
                             Vector3 rDirection = touchPointRaycastHit.point - transform.position;
                             rDirection.Normalize();
                             TouchInputs[id].Direction = rDirection;
@@ -261,7 +261,7 @@ public class Player : MonoBehaviour {
                             // to be this same object.
                             if (GameData.Instance.SkillBarManager.ActiveSkill.Skill != null && Vector3.Distance(GameData.Instance.Player.AttackPos, transform.position) > GameData.Instance.SkillBarManager.ActiveSkill.Skill.Range)
                             {
-                                AttackPos = transform.position + (Vector3.Normalize(rDirection) * GameData.Instance.SkillBarManager.ActiveSkill.Skill.Range);
+                                AttackPos = transform.position + (rDirection * GameData.Instance.SkillBarManager.ActiveSkill.Skill.Range);
                             }
                         }
                     }

@@ -26,9 +26,9 @@ public class AttackZone : Skill
 
         // Player skills land at the tapped ground point; enemy skills land on the player.
         if(!IsEnemySkill)
-            Effect.transform.position = new Vector3(GameData.Instance.Player.AttackPos.x, GameData.Instance.Player.AttackPos.y, GameData.Instance.Player.AttackPos.z);
+            Effect.transform.position = GameData.Instance.Player.AttackPos;
         else
-            Effect.transform.position = new Vector3(GameData.Instance.Player.transform.position.x, GameData.Instance.Player.transform.position.y, GameData.Instance.Player.transform.position.z);
+            Effect.transform.position = GameData.Instance.Player.transform.position;
 
         AttackZoneTrigger azt = Effect.GetComponent<AttackZoneTrigger>();
         azt.Damage = Damage;
